@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HeadLookController : MonoBehaviour
+{
+    public static bool activeEffect = true;
+}
