@@ -129,7 +129,7 @@ public class UIMainSceneManager : MonoBehaviour
     {
         indexAction++;
 
-        indexAction %= (listAction.Length -1);
+        indexAction %= listAction.Length;
 
 
         swaper.PlayAction(listAction[indexAction]);
@@ -138,14 +138,14 @@ public class UIMainSceneManager : MonoBehaviour
     public void Pose()
     {
         indexPose++;
-        indexPose %= (listPose.Length-1);
+        indexPose %= listPose.Length;
         swaper.PlayPose(listPose[indexPose]);
     }
 
     public void Dance()
     {
         indexDance++;
-        indexDance %= (listDance.Length -1);
+        indexDance %= listDance.Length;
         swaper.PlayDance(listDance[indexDance]);
     }
 

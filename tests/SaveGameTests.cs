@@ -15,7 +15,7 @@ public class SaveGameTests
     [Fact]
     public void FirstPlayOwnsTwoOutfitsAndUnlocksPersistUntilTheFileIsUnreadable()
     {
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        Play.Reset();
         Reload();
         Assert.True(SaveGame.firstPlay);
         Assert.Equal(new[] { true, true, false, false }, System.Array.ConvertAll(SaveGame.NAME_ERI, SaveGame.GetOutfit));
