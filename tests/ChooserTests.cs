@@ -107,4 +107,34 @@ public class ChooserTests
         Assert.Equal(new[] { "NoneAR", "AR", "NoneAR", "NoneAR" }, lines);
         Assert.Contains("Error: Scene with build index -1", Play.log.ToString());
     }
+
+    static Transform Bone(Transform parent, float y)
+    {
+        Transform bone = new GameObject("Bone").transform;
+        bone.parent = parent;
+        bone.localPosition = new Vector3(0, y, 0);
+        return bone;
+    }
+
+    [Fact]
+    public void ChangeLookTogglesTheHeadTurningTowardThePlayerWithinItsLimits()
+    {
+        Play.Start();
+        Assert.Contains("| look look-off", Play.Run("UILookPlayerCustoms.ChangeLook"));
+        Assert.False(HeadLookController.activeEffect);
+
+        // A girl facing +z with a three-bone neck and an arm, the player's camera off to her right.
+        GameObject girl = new GameObject("Girl");
+        Transform first = Bone(girl.transform, 1), arm = Bone(first, 0), head = Bone(Bone(first, 0.2f), 0.2f);
+        HeadLookController look = girl.AddComponent<HeadLookController>();
+        look.segments = new[] { new BendingSegment { firstTransform = first, lastTransform = head, maxBendingAngle = 20 } };
+        look.nonAffectedJoints = new[] { new NonAffectedJoints { joint = arm, effect = 0 } };
+        Camera.main.transform.position = new Vector3(10, 1.4f, 0);
+        Play.Run("wait 2");
+        Assert.Equal(0, head.eulerAngles.y);
+
+        Assert.Contains("| look look-on", Play.Run("UILookPlayerCustoms.ChangeLook", "wait 2"));
+        Assert.Equal(20, head.eulerAngles.y, 1);
+        Assert.Equal(0, arm.eulerAngles.y, 3);
+    }
 }
