@@ -10,6 +10,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Vuforia;
 
 public static class Program
 {
@@ -66,6 +67,11 @@ public static class Program
                     new Touch { position = centre - gap, deltaPosition = new Vector2(-a / 2, 0) },
                     new Touch { position = centre + gap, deltaPosition = new Vector2(a / 2, 0) } };
                 break;
+            case "pause":
+            case "resume":
+                PlayerLoop.Pause(w[0] == "pause");
+                PlayerLoop.Frame();
+                return;
             case "wait":
                 for (int i = 0; i < Math.Round(a / Time.deltaTime); i++)
                     PlayerLoop.Frame();
@@ -130,6 +136,8 @@ public static class Program
             s += " | look " + lookImage.sprite.name;
         if (firstButton != null)
             s += " | menu at x " + firstButton.position.x;
+        if (PlayerLoop.live.OfType<VuforiaAutoFocus>().Any())
+            s += " | focus " + CameraDevice.Instance.focusMode;
         return s + " | camera at " + Camera.main.transform.position + " fov " + Camera.main.fieldOfView;
     }
 
@@ -205,6 +213,7 @@ public static class Program
         GameObject camera = Make("AR Camera", 0, 6, -6);
         camera.transform.LookAt(Vector3.zero);
         camera.AddComponent<Camera>();
+        camera.AddComponent<VuforiaBehaviour>();
         camera.AddComponent<VuforiaAutoFocus>();
         GameObject ground = Make("Ground", 0, -0.05f, 0);
         ground.transform.localScale = new Vector3(20, 0.1f, 20);

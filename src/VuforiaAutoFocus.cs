@@ -11,6 +11,8 @@ public class VuforiaAutoFocus : MonoBehaviour
     void Start()
     {
         CameraDevice.Instance.SetFocusMode(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO);
+        VuforiaARController.Instance.RegisterVuforiaStartedCallback(OnVuforiaStarted);
+        VuforiaARController.Instance.RegisterOnPauseCallback(OnPaused);
     }
 
     void OnVuforiaStarted()
