@@ -47,7 +47,11 @@ public static class Program
         string[] w = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0)
             return;
-        float a = w.Length > 1 && float.TryParse(w[1], out a) ? a : 0, b = w.Length > 2 ? float.Parse(w[2]) : 0;
+        float a = 0, b = 0;
+        if (w.Length > 2)
+            float.TryParse(w[2], out b);
+        if (w.Length > 1)
+            float.TryParse(w[1], out a);
         Vector2 centre = new Vector2(Screen.width / 2, Screen.height / 2), gap = new Vector2(400 + a / 2, 0);
         switch (w[0])
         {

@@ -11,19 +11,23 @@ public class HeadLookController : MonoBehaviour
 
     public static bool activeEffect = true;
 
+    private Transform[][] chains;
     private Quaternion[] jointRotations;
 
     void Start()
     {
-        foreach (BendingSegment segment in segments)
+        chains = new Transform[segments.Length][];
+        for (int s = 0; s < segments.Length; s++)
         {
+            BendingSegment segment = segments[s];
             Quaternion toParent = Quaternion.Inverse(segment.firstTransform.parent.rotation);
             segment.referenceLookDir = toParent * (transform.rotation * headLookVector.normalized);
             segment.referenceUpDir = toParent * (transform.rotation * headUpVector.normalized);
             segment.chainLength = 1;
             for (Transform t = segment.lastTransform; t != segment.firstTransform; t = t.parent)
                 segment.chainLength++;
-            segment.origRotations = Chain(segment).Select(bone => bone.localRotation).ToArray();
+            chains[s] = Chain(segment);
+            segment.origRotations = chains[s].Select(bone => bone.localRotation).ToArray();
         }
         jointRotations = nonAffectedJoints.Select(j => j.joint.localRotation).ToArray();
     }
@@ -45,12 +49,9 @@ public class HeadLookController : MonoBehaviour
             return;
 
         // The bones turn from their pose at Start, so that the turn does not add up frame after frame.
-        foreach (BendingSegment segment in segments)
-        {
-            Transform[] chain = Chain(segment);
-            for (int i = 0; i < chain.Length; i++)
-                chain[i].localRotation = segment.origRotations[i];
-        }
+        for (int s = 0; s < segments.Length; s++)
+            for (int i = 0; i < chains[s].Length; i++)
+                chains[s][i].localRotation = segments[s].origRotations[i];
         Quaternion[] kept = new Quaternion[nonAffectedJoints.Length];
         for (int i = 0; i < kept.Length; i++)
         {
@@ -58,15 +59,15 @@ public class HeadLookController : MonoBehaviour
             kept[i] = nonAffectedJoints[i].joint.rotation;
         }
 
-        foreach (BendingSegment segment in segments)
-            Turn(segment, player.transform.position);
+        for (int s = 0; s < segments.Length; s++)
+            Turn(segments[s], chains[s], player.transform.position);
 
         // Effect 0 keeps a joint's rotation from before the turn, 1 lets it follow.
         for (int i = 0; i < kept.Length; i++)
             nonAffectedJoints[i].joint.rotation = Quaternion.Lerp(kept[i], nonAffectedJoints[i].joint.rotation, nonAffectedJoints[i].effect);
     }
 
-    void Turn(BendingSegment segment, Vector3 target)
+    void Turn(BendingSegment segment, Transform[] chain, Vector3 target)
     {
         Quaternion parent = segment.firstTransform.parent.rotation;
         Vector3 forward = segment.referenceLookDir, up = segment.referenceUpDir, right = Vector3.Cross(up, forward);
@@ -83,7 +84,6 @@ public class HeadLookController : MonoBehaviour
         segment.angleV = Mathf.Lerp(segment.angleV, Bend(segment, angleV), t);
 
         // The turn, shared equally over the chain's bones.
-        Transform[] chain = Chain(segment);
         Quaternion share = parent * Quaternion.AngleAxis(segment.angleH / chain.Length, up)
             * Quaternion.AngleAxis(-segment.angleV / chain.Length, right) * Quaternion.Inverse(parent);
         foreach (Transform bone in chain)

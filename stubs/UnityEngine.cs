@@ -24,7 +24,8 @@ namespace UnityEngine
                 return;
             }
             Component component = (Component)obj;
-            if (component is MonoBehaviour && component.gameObject.activeSelf)
+            MonoBehaviour b = component as MonoBehaviour;
+            if (b != null && b.awoken && b.gameObject.activeSelf)
                 PlayerLoop.Send(component, "OnDisable");
             component.gameObject.components.Remove(component);
             PlayerLoop.live.Remove(component);
