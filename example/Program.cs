@@ -52,7 +52,6 @@ public static class Program
             float.TryParse(w[2], out b);
         if (w.Length > 1)
             float.TryParse(w[1], out a);
-        Vector2 centre = new Vector2(Screen.width / 2, Screen.height / 2), gap = new Vector2(400 + a / 2, 0);
         switch (w[0])
         {
             case "tap":
@@ -67,6 +66,7 @@ public static class Program
                 Event.current = new Event { type = EventType.MouseDrag, delta = new Vector2(a, -b) };
                 break;
             case "pinch":
+                Vector2 centre = new Vector2(Screen.width / 2, Screen.height / 2), gap = new Vector2(400 + a / 2, 0);
                 Input.touches = new[] {
                     new Touch { position = centre - gap, deltaPosition = new Vector2(-a / 2, 0) },
                     new Touch { position = centre + gap, deltaPosition = new Vector2(a / 2, 0) } };
@@ -105,15 +105,8 @@ public static class Program
             return;
         }
         bool flag;
-        try
-        {
-            m.Invoke(c, m.GetParameters().Select((p, i) => i + 1 >= w.Length ? p.DefaultValue
-                : bool.TryParse(w[i + 1], out flag) ? flag : (object)int.Parse(w[i + 1])).ToArray());
-        }
-        catch (TargetInvocationException e)
-        {
-            Debug.LogError(e.InnerException);
-        }
+        PlayerLoop.Send(c, m.Name, m.GetParameters().Select((p, i) => i + 1 >= w.Length ? p.DefaultValue
+            : bool.TryParse(w[i + 1], out flag) ? flag : (object)int.Parse(w[i + 1])).ToArray());
     }
 
     /// <summary>One line of what the screen shows.</summary>

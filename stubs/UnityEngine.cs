@@ -216,7 +216,8 @@ namespace UnityEngine
         public static List<Component> live = new List<Component>();
         internal static bool building;
 
-        internal static object Send(Component c, string message, params object[] args)
+        /// <summary>Calls the component's method of that name; an exception in it is logged, as Unity does.</summary>
+        public static object Send(Component c, string message, params object[] args)
         {
             MethodInfo m = c.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             try
