@@ -63,7 +63,8 @@ public class SaveGame
             }
             catch
             {
-
+                // The unreadable save is kept beside the new one, not overwritten.
+                File.Copy(path, path + ".bak", true);
             }
         }
 

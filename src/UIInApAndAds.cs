@@ -183,6 +183,9 @@ public class UIInApAndAds : MonoBehaviour
     {
         string html = string.Empty;
         HttpWebRequest req = (HttpWebRequest)WebRequest.Create(resource);
+        // The game waits for the answer, so a slow network counts as offline after 3 s.
+        req.Timeout = 3000;
+        req.ReadWriteTimeout = 3000;
         try
         {
             using (HttpWebResponse resp = (HttpWebResponse)req.GetResponse())

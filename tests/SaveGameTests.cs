@@ -28,9 +28,11 @@ public class SaveGameTests
         Assert.True(SaveGame.GetOutfit("uniform"));
         Assert.True(SaveGame.noads);
 
-        File.WriteAllText(Path.Combine(Application.persistentDataPath, "data.dat"), "not json");
+        string path = Path.Combine(Application.persistentDataPath, "data.dat");
+        File.WriteAllText(path, "not json");
         Reload();
         Assert.True(SaveGame.firstPlay);
+        Assert.Equal("not json", File.ReadAllText(path + ".bak"));
         Assert.False(SaveGame.GetOutfit("uniform"));
         Assert.False(SaveGame.noads);
     }

@@ -1,5 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -26,6 +29,17 @@ public class ShopTests
         Assert.Contains("unlock \"Online To\\nUnlock\"", Play.Run("CloneEri.Next"));
         Assert.Contains("unlock \"Tap To\\nUnlock\"", Play.Run("CloneEri.Next"));
         Assert.Contains("unlock \"Please\\nUnlock\\nGirl!\"", Play.Run("UIMainSceneManager.StartNewScene"));
+
+        // A network that never answers counts as offline within seconds.
+        TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        IWebProxy proxy = WebRequest.DefaultWebProxy;
+        WebRequest.DefaultWebProxy = new WebProxy("http://" + silent.LocalEndpoint);
+        Stopwatch watch = Stopwatch.StartNew();
+        Assert.Contains("Online To", Play.Run("CloneEri.Next false"));
+        WebRequest.DefaultWebProxy = proxy;
+        silent.Stop();
+        Assert.InRange(watch.Elapsed.TotalSeconds, 0, 10);
     }
 
     [Fact]
