@@ -26,6 +26,8 @@ public class CloneEri : MonoBehaviour
     {
 
         LoadEri(NAME_ERI_NOW);
+        // Next and Next(false) step on from the character shown.
+        indexChar = System.Array.IndexOf(SaveGame.NAME_ERI, NAME_ERI_NOW);
     }
 
 

@@ -37,7 +37,8 @@ public class EriTransformControlerAR : MonoBehaviour
         if (eri == null)
             Init();
         eventCurent = Event.current;
-        if (Input.touchCount == 2)
+        // OnGUI runs for each GUI event; the pinch is applied once a frame, on its repaint.
+        if (Input.touchCount == 2 && eventCurent.type == EventType.Repaint)
         {
             Vector3 scale = eri.localScale;
             scale -= Vector3.one * ZoomParam() * Time.deltaTime;

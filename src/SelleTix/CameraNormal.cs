@@ -66,7 +66,8 @@ namespace SelleTix
         void OnGUI()
         {
             eventCurent = Event.current;
-            if (Input.touchCount == 2)
+            // OnGUI runs for each GUI event; the pinch is applied once a frame, on its repaint.
+            if (Input.touchCount == 2 && eventCurent.type == EventType.Repaint)
             {
                 // Pinching in widens the field of view, which zooms out. The result is kept
                 // between 10 and 75 degrees.
