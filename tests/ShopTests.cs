@@ -36,9 +36,10 @@ public class ShopTests
         IWebProxy proxy = WebRequest.DefaultWebProxy;
         WebRequest.DefaultWebProxy = new WebProxy("http://" + silent.LocalEndpoint);
         Stopwatch watch = Stopwatch.StartNew();
-        Assert.Contains("Online To", Play.Run("CloneEri.Next false"));
+        string status = Play.Run("CloneEri.Next false");
         WebRequest.DefaultWebProxy = proxy;
         silent.Stop();
+        Assert.Contains("Online To", status);
         Assert.InRange(watch.Elapsed.TotalSeconds, 0, 10);
     }
 
