@@ -13,6 +13,8 @@ public class HeadLookController : MonoBehaviour
 
     private Transform[][] chains;
     private Quaternion[] jointRotations;
+    // The non-affected joints' rotations before the turn, refilled each frame.
+    private Quaternion[] kept;
 
     void Start()
     {
@@ -30,6 +32,7 @@ public class HeadLookController : MonoBehaviour
             segment.origRotations = chains[s].Select(bone => bone.localRotation).ToArray();
         }
         jointRotations = nonAffectedJoints.Select(j => j.joint.localRotation).ToArray();
+        kept = new Quaternion[nonAffectedJoints.Length];
     }
 
     // The segment's bones, from firstTransform to lastTransform.
@@ -52,7 +55,6 @@ public class HeadLookController : MonoBehaviour
         for (int s = 0; s < segments.Length; s++)
             for (int i = 0; i < chains[s].Length; i++)
                 chains[s][i].localRotation = segments[s].origRotations[i];
-        Quaternion[] kept = new Quaternion[nonAffectedJoints.Length];
         for (int i = 0; i < kept.Length; i++)
         {
             nonAffectedJoints[i].joint.localRotation = jointRotations[i];
