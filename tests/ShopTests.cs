@@ -4,6 +4,9 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
@@ -41,6 +44,29 @@ public class ShopTests
         silent.Stop();
         Assert.Contains("Online To", status);
         Assert.InRange(watch.Elapsed.TotalSeconds, 0, 10);
+
+        // A page that comes in two parts on a slow network is still read whole, so she is online.
+        TcpListener slow = new TcpListener(IPAddress.Loopback, 0);
+        slow.Start();
+        WebRequest.DefaultWebProxy = new WebProxy("http://" + slow.LocalEndpoint);
+        Task serve = Task.Run(() =>
+        {
+            using (TcpClient client = slow.AcceptTcpClient())
+            {
+                NetworkStream stream = client.GetStream();
+                stream.Read(new byte[4096], 0, 4096);
+                string page = "<html itemtype=\"http://schema.org/WebPage\">";
+                byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + page.Length + "\r\n\r\n" + page.Substring(0, 20));
+                stream.Write(head, 0, head.Length);
+                Thread.Sleep(300);
+                stream.Write(Encoding.ASCII.GetBytes(page.Substring(20)));
+            }
+        });
+        status = Play.Run("CloneEri.Next", "CloneEri.Next false");
+        WebRequest.DefaultWebProxy = proxy;
+        serve.Wait();
+        slow.Stop();
+        Assert.DoesNotContain("unlock", status);
     }
 
     [Fact]
