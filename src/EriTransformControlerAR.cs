@@ -1,5 +1,4 @@
 using UnityEngine;
-using TheSuperPrefabs;
 
 [RequireComponent(typeof(CloneEri))]
 public class EriTransformControlerAR : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine.SceneManagement;
 using UnityEngine;
-using TheSuperPrefabs;
 using UnityEngine.UI;
 
 public class PlanTrackAr : MonoBehaviour

@@ -1,7 +1,4 @@
 using UnityEngine;
-using RSG;
-using TheSuperPrefabs;
-using DG.Tweening;
 public class UIControl : MonoBehaviour
 {
 
