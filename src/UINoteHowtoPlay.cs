@@ -65,13 +65,11 @@ public class UINoteHowtoPlay : MonoBehaviour
     void ChanageShow()
     {
         textNote.text =  noteNow[indexNote];
+        if (imageTip != null)
         {
-            if (imageTip != null)
-            {
-                imageTip.transform.localScale = Vector3.one/2;
-                iTween.ScaleTo(imageTip.gameObject, Vector3.one, 0.5f); 
-                imageTip.sprite = listSprite[indexNote];
-            }
+            imageTip.transform.localScale = Vector3.one/2;
+            iTween.ScaleTo(imageTip.gameObject, Vector3.one, 0.5f); 
+            imageTip.sprite = listSprite[indexNote];
         }
     }
 
